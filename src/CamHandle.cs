@@ -22,7 +22,7 @@ public class CamHandle : MonoBehaviour {
     void Start()
     {
         // Index must lie within UserCar; a missing key selects car 0.
-        k = PlayerPrefs.GetInt("UserCar");
+        k = PlayerPrefs.GetInt("selectedCar");
 
         foreach (GameObject ua in UserCar)
         {

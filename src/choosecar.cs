@@ -17,8 +17,8 @@ public class choosecar : MonoBehaviour
 	
 	public void BTSound()
 	{		
-		// Unlike the menu scripts, this skips the click when ForSound or its BGSound is absent.
-		GameObject SoundC = GameObject.Find("ForSound");
+		// Unlike the menu scripts, this skips the click when forSound or its BGSound is absent.
+		GameObject SoundC = GameObject.Find("forSound");
 		if(SoundC)
 		{
 			BGSound Sfx = SoundC.GetComponent<BGSound>();
@@ -180,8 +180,8 @@ public class choosecar : MonoBehaviour
 	public void backClick()
 	{
 		BTSound ();
-		GameObject ADD = GameObject.Find ("ForAdd");
-		// ForAdd is optional; the scene changes either way.
+		GameObject ADD = GameObject.Find ("Add");
+		// Add is optional; the scene changes either way.
 		if(ADD)
 		{
 			GoogleMobileAdsDemoScript add = ADD.GetComponent<GoogleMobileAdsDemoScript> ();
