@@ -20,7 +20,7 @@ public static class Host
     }
 
     /// <summary>
-    /// One command; all but wait and show are followed by one frame.
+    /// One command. All but wait and show are input to one frame, after its new Starts.
     /// </summary>
     public static void Run(string line)
     {
@@ -29,56 +29,70 @@ public static class Host
         {
             return;
         }
+        if (words[0] == "wait")
+        {
+            for (int frames = (int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / Step); frames > 0 && !Engine.quit; frames--)
+            {
+                Engine.Frame(Step);
+            }
+        }
+        else if (words[0] == "show")
+        {
+            Report(() => Show(Find(words[1])));
+        }
+        else
+        {
+            Engine.Frame(Step, () => Report(() => Input(words)));
+        }
+    }
+
+    static void Report(Action command)
+    {
         try
         {
-            switch (words[0])
-            {
-                case "wait":
-                    for (int frames = (int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / Step); frames > 0 && !Engine.quit; frames--)
-                    {
-                        Engine.Frame(Step);
-                    }
-                    return;
-                case "show":
-                    Show(Find(words[1]));
-                    return;
-                case "hold":
-                    Input.held.Add(words[1]);
-                    if (words.Length > 2)
-                    {
-                        Input.mousePosition = (Vector3)Parse(words[2], typeof(Vector3));
-                    }
-                    break;
-                case "release":
-                    Input.held.Remove(words[1]);
-                    break;
-                case "set":
-                    Set(words[1], words[2]);
-                    break;
-                case "hit":
-                    GameObject part = Find(words[1]);
-                    Collision collision = new Collision
-                    {
-                        gameObject = Find(words[2]),
-                        relativeVelocity = new Vector3(0, 0, float.Parse(words[3], CultureInfo.InvariantCulture)),
-                        contacts = new[] { new ContactPoint { point = part.transform.position, thisCollider = part.GetComponent<Collider>() } }
-                    };
-                    Body(part).SendMessage("OnCollisionEnter", collision);
-                    break;
-                case "enter":
-                    GameObject entrant = Find(words[1]), trigger = Find(words[2]);
-                    trigger.SendMessage("OnTriggerEnter", entrant.GetComponent<Collider>());
-                    Body(entrant).SendMessage("OnTriggerEnter", trigger.GetComponent<Collider>());
-                    break;
-                default:
-                    Tap(words[0], words.Skip(1).ToArray());
-                    break;
-            }
-            Engine.Frame(Step);
+            command();
         }
         catch (Exception e)
         {
-            Console.WriteLine("error: " + e.Message);
+            Console.WriteLine("error: " + (e.InnerException ?? e).Message);
+        }
+    }
+
+    static void Input(string[] words)
+    {
+        switch (words[0])
+        {
+            case "hold":
+                UnityEngine.Input.held.Add(words[1]);
+                if (words.Length > 2)
+                {
+                    UnityEngine.Input.mousePosition = (Vector3)Parse(words[2], typeof(Vector3));
+                }
+                break;
+            case "release":
+                UnityEngine.Input.held.Remove(words[1]);
+                break;
+            case "set":
+                Set(words[1], words[2]);
+                break;
+            case "hit":
+                GameObject part = Find(words[1]);
+                Collision collision = new Collision
+                {
+                    gameObject = Find(words[2]),
+                    relativeVelocity = new Vector3(0, 0, float.Parse(words[3], CultureInfo.InvariantCulture)),
+                    contacts = new[] { new ContactPoint { point = part.transform.position, thisCollider = part.GetComponent<Collider>() } }
+                };
+                Body(part).SendMessage("OnCollisionEnter", collision);
+                break;
+            case "enter":
+                GameObject entrant = Find(words[1]), trigger = Find(words[2]);
+                trigger.SendMessage("OnTriggerEnter", entrant.GetComponent<Collider>());
+                Body(entrant).SendMessage("OnTriggerEnter", trigger.GetComponent<Collider>());
+                break;
+            default:
+                Tap(words[0], words.Skip(1).ToArray());
+                break;
         }
     }
 

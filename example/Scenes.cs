@@ -31,12 +31,12 @@ public static class Scenes
                 Wire(Make("Loading").AddComponent<Loading>());
                 break;
             case "Main":
-                Main();
+                BuildMain();
                 break;
         }
     }
 
-    static void Main()
+    static void BuildMain()
     {
         GameObject hud = Make("HUD", null, true);
         ((RectTransform)hud.transform).sizeDelta = new Vector2(1280, 720);
@@ -96,7 +96,9 @@ public static class Scenes
         head.DoorLeft = Make("DoorLeft", car.transform).AddComponent<ConfigurableJoint>().gameObject;
         head.DoorRight = Make("DoorRight", car.transform).AddComponent<ConfigurableJoint>().gameObject;
         GameObject hoodDebris = Engine.Prefab("HoodDebris");
-        hoodDebris.AddComponent<Rigidbody>();
+        Rigidbody fall = hoodDebris.AddComponent<Rigidbody>();
+        fall.useGravity = false;
+        fall.isKinematic = true;
         hoodDebris.AddComponent<Anim>();
         Make("Hood", car.transform, false, "Untagged").AddComponent<ChildDestroy>().MyPrefab = hoodDebris;
 

@@ -37,10 +37,10 @@ namespace UnityEngine
         public static GameObject Prefab(string name) => new GameObject(name, false);
 
         /// <summary>
-        /// One frame of step seconds: new Starts, FixedUpdate, Update, coroutines, LateUpdate, then
-        /// the scene load and the destroys that are due.
+        /// One frame of step seconds: new Starts, the host's input, FixedUpdate, Update, coroutines,
+        /// LateUpdate, then the scene load and the destroys that are due.
         /// </summary>
-        public static void Frame(float step)
+        public static void Frame(float step, Action input = null)
         {
             frameCount++;
             Time.deltaTime = step * Time.timeScale;
@@ -50,6 +50,7 @@ namespace UnityEngine
                 b.started = true;
                 Call(b, "Start");
             }
+            input?.Invoke();
             RunAll(behaviours, "FixedUpdate");
             RunAll(behaviours, "Update");
             foreach (Coroutine c in coroutines.ToList())
