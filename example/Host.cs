@@ -160,7 +160,7 @@ public static class Host
             return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         }
         float[] n = text.Split(',').Select(number => float.Parse(number, CultureInfo.InvariantCulture)).ToArray();
-        return new Vector3(n[0], n[1], n[2]);
+        return new Vector3(n[0], n[1], n.ElementAtOrDefault(2));
     }
 
     /// <summary>

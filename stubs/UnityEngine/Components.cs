@@ -54,7 +54,7 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Play records the clip played and its state's speed.
+    /// Play records the clip played and its state's speed; Play() plays the default clip, if any.
     /// </summary>
     public class Animation : Behaviour
     {
@@ -64,7 +64,7 @@ namespace UnityEngine
 
         public AnimationState this[string name] => states.TryGetValue(name, out AnimationState state) ? state : states[name] = new AnimationState();
 
-        public bool Play() => Play(clip);
+        public bool Play() => clip != null && Play(clip);
 
         public bool Play(string animation)
         {
