@@ -31,10 +31,7 @@ public static class Host
         }
         if (words[0] == "wait")
         {
-            for (int frames = (int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / Step); frames > 0 && !Engine.quit; frames--)
-            {
-                Engine.Frame(Step);
-            }
+            Report(() => Wait(float.Parse(words[1], CultureInfo.InvariantCulture)));
         }
         else if (words[0] == "show")
         {
@@ -42,7 +39,15 @@ public static class Host
         }
         else
         {
-            Engine.Frame(Step, () => Report(() => Input(words)));
+            Engine.Frame(Step, () => Report(() => Deliver(words)));
+        }
+    }
+
+    static void Wait(float seconds)
+    {
+        for (int frames = (int)Math.Round(seconds / Step); frames > 0 && !Engine.quit; frames--)
+        {
+            Engine.Frame(Step);
         }
     }
 
@@ -58,19 +63,19 @@ public static class Host
         }
     }
 
-    static void Input(string[] words)
+    static void Deliver(string[] words)
     {
         switch (words[0])
         {
             case "hold":
-                UnityEngine.Input.held.Add(words[1]);
+                Input.held.Add(words[1]);
                 if (words.Length > 2)
                 {
-                    UnityEngine.Input.mousePosition = (Vector3)Parse(words[2], typeof(Vector3));
+                    Input.mousePosition = (Vector3)Parse(words[2], typeof(Vector3));
                 }
                 break;
             case "release":
-                UnityEngine.Input.held.Remove(words[1]);
+                Input.held.Remove(words[1]);
                 break;
             case "set":
                 Set(words[1], words[2]);

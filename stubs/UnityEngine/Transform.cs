@@ -63,6 +63,8 @@ namespace UnityEngine
     public struct Rect
     {
         public float width, height;
+
+        public override string ToString() => $"({width:0.##} x {height:0.##})";
     }
 
     public struct Vector2
