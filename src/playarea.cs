@@ -517,6 +517,7 @@ public class playarea : MonoBehaviour
 	public void CancleClick(){
 
 		ClickSound ();
+		Time.timeScale = 1;
 		Application.LoadLevel ("Main");	
 
 	}

@@ -213,7 +213,9 @@ public class DrivingTests : GameTest
         Printed();
         Do("playarea.PauseClick", "playarea.RestartClick");
         Assert.Equal(1, Time.timeScale);
-        Do("playarea.CancleClick", "DriveMe.RestartClick");
+        Do("playarea.PauseClick", "playarea.CancleClick", "wait 1.1");
+        Assert.Equal("01:59", Get<Text>("Timer").text);
+        Do("DriveMe.RestartClick");
         Assert.Equal(3, Printed().Split("scene Main").Length - 1);
         Do("playarea.OkClick");
         Assert.Equal(1, Pref("Home"));
