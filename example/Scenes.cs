@@ -75,6 +75,7 @@ public static class Scenes
         point.transform.position = new Vector3(0, 0, 50);
         point.AddComponent<CheckPointScript>();
         Make("SkidMark").AddComponent<destroytimeskid>().destryAfter = 5;
+        Make("Bomb").AddComponent<DestroyBom>();
     }
 
     static GameObject Car(string name, Transform knob, RawImage planeButton)
@@ -103,7 +104,6 @@ public static class Scenes
         Make("Hood", car.transform, false, "Untagged").AddComponent<ChildDestroy>().MyPrefab = hoodDebris;
 
         GameObject wingDebris = Engine.Prefab("WingDebris");
-        wingDebris.AddComponent<DestroyBom>();
         car.AddComponent<CarDamage2>().Wings = new[] { "MainWing", "SideWing" }.Select((wingName, i) =>
         {
             Fan wing = Make(wingName, car.transform, false, "FAN").AddComponent<Fan>();

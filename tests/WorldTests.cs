@@ -47,7 +47,11 @@ public class WorldTests : GameTest
     public void BombAndSkidGoOnTimeButtonsScaleAndWheelMeshesTurn()
     {
         ToMain();
-        Do("wait 7.8");
+        Do("wait 1.8");
+        Assert.Equal(1, Count("Bomb"));
+        Do("wait 0.3");
+        Assert.Equal(0, Count("Bomb"));
+        Do("wait 5.7");
         Assert.Equal(1, Count("SkidMark"));
         Do("wait 0.3");
         Assert.Equal(0, Count("SkidMark"));
@@ -56,7 +60,7 @@ public class WorldTests : GameTest
         Do("set FrontLeftWheel.WheelCollider.rpm 10", "wait 1");
         Assert.InRange(Host.Find("FrontLeftWheelMesh").transform.eulerAngles.x, 57, 61);
 
-        Do("playarea.PlaneClick", "wait 3.1", "hit SideWing Tile0 5", "wait 1.9");
+        Do("playarea.PlaneClick", "wait 3.1", "hit SideWing Tile0 5", "wait 4.9");
         Assert.Equal(1, Count("WingDebris(Clone)"));
         Do("wait 0.2");
         Assert.Equal(0, Count("WingDebris(Clone)"));
