@@ -1,5 +1,5 @@
 // Stand-in for the ad network's client (compiled into the scripts' assembly): no network, no ads.
-// It prints each call, keeps each ad's loaded and shown state, loads a blank placeholder ad at once,
+// It prints each call, keeps each ad's loaded state, loads a blank placeholder ad at once,
 // and, as nothing is on that ad to watch, closes a shown interstitial at once, raising the events
 // through IAdListener.
 using System;
@@ -11,7 +11,7 @@ namespace GoogleMobileAds.Common
     {
         private readonly IAdListener listener;
         private string ad;
-        private bool loaded, shown;
+        private bool loaded;
 
         public AdClient(IAdListener listener)
         {
@@ -47,13 +47,11 @@ namespace GoogleMobileAds.Common
 
         public void ShowBannerView()
         {
-            shown = true;
             Print("shown");
         }
 
         public void HideBannerView()
         {
-            shown = false;
             Print("hidden");
         }
 
@@ -64,10 +62,8 @@ namespace GoogleMobileAds.Common
 
         public void ShowInterstitial()
         {
-            shown = true;
             Print("shown");
             listener.FireAdOpened();
-            shown = false;
             Print("closed");
             listener.FireAdClosing();
             listener.FireAdClosed();
@@ -75,7 +71,7 @@ namespace GoogleMobileAds.Common
 
         public void DestroyInterstitial()
         {
-            loaded = shown = false;
+            loaded = false;
             Print("destroyed");
         }
     }
