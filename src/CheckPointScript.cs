@@ -20,7 +20,9 @@ public class CheckPointScript : MonoBehaviour {
         // Only objects tagged "UserCar" collect the checkpoint.
         if (other.gameObject.tag == "UserCar")
         {
-            StartCoroutine("Reapwan");
+            // Turning this object off stops its own coroutines, so the car that collected it
+            // counts down the respawn.
+            other.GetComponent<DriveMe>().StartCoroutine(Reapwan());
             gameObject.SetActive(false);
             if (BGS)
             {

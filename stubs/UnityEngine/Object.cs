@@ -67,7 +67,14 @@ namespace UnityEngine
         public static GameObject Find(string name) => Engine.objects.Find(o => o.activeInHierarchy && o.name == name);
         public static GameObject FindWithTag(string tag) => Engine.objects.Find(o => o.activeInHierarchy && o.tag == tag);
 
-        public void SetActive(bool value) => activeSelf = value;
+        /// <summary>
+        /// Deactivating stops the coroutines of every behaviour that it turns off, children's too.
+        /// </summary>
+        public void SetActive(bool value)
+        {
+            activeSelf = value;
+            Engine.coroutines.FindAll(c => c.owner is object && !c.owner.gameObject.activeInHierarchy).ForEach(c => c.stopped = true);
+        }
 
         public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
         public T[] GetComponents<T>() where T : Component => components.OfType<T>().ToArray();
