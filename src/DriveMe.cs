@@ -582,6 +582,7 @@ public class DriveMe : MonoBehaviour  {
 				PlayerPrefs.SetInt("plane",0);
 
 				gameObject.GetComponent<Animation>()["Take 001"].speed = -1f;
+				gameObject.GetComponent<Animation>()["Take 001"].time = gameObject.GetComponent<Animation>()["Take 001"].length;
 				gameObject.GetComponent<Animation>().Play("Take 001");
 
 				GetComponent<Rigidbody>().useGravity=true;

@@ -71,6 +71,7 @@ public class FlightTests : GameTest
         Assert.False(Host.Find("SideWing").activeSelf);
         Assert.Equal(1, Count("WingDebris(Clone)"));
         Assert.False(DriveMe.IsFlyCar || Car.IsFan);
+        Assert.Equal((-1f, 1f), (Get<Animation>("Car0").playedSpeed, Get<Animation>("Car0").playedTime));
         Assert.True(Get<Rigidbody>("Car0").useGravity);
         Assert.Equal(("planered", 0), (Car.planeimg.texture.name, Pref("plane")));
         Assert.True(Hud.steer.enabled);

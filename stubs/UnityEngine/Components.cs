@@ -54,12 +54,13 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Play records the clip played and its state's speed; Play() plays the default clip, if any.
+    /// Play records the clip played and its state's speed and time (where it starts); Play() plays
+    /// the default clip, if any.
     /// </summary>
     public class Animation : Behaviour
     {
         public string clip, played;
-        public float playedSpeed;
+        public float playedSpeed, playedTime;
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 
         public AnimationState this[string name] => states.TryGetValue(name, out AnimationState state) ? state : states[name] = new AnimationState();
@@ -70,6 +71,7 @@ namespace UnityEngine
         {
             played = animation;
             playedSpeed = this[animation].speed;
+            playedTime = this[animation].time;
             return true;
         }
     }
