@@ -33,16 +33,18 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 		RequestInterstitialVideo();
 
 
-		// These values are written on every Start of the surviving instance, which resets unlocks
-		// and repairs to fixed values.
-		PlayerPrefs.SetInt("UnlockCar0", 1);
-		PlayerPrefs.SetInt("UnlockCar1", 0);
-		PlayerPrefs.SetInt("UnlockCar2", 0);
-		PlayerPrefs.SetInt("UnlockCar3", 0);
-		PlayerPrefs.SetInt("UnlockCar4", 0);
-		PlayerPrefs.SetInt("UnlockCar5", 0);
+		// These defaults are written on the first launch only (UnlockCar0 is 0 until then), so
+		// saved unlocks and repairs are kept.
+		if (PlayerPrefs.GetInt("UnlockCar0") == 0) {
+			PlayerPrefs.SetInt("UnlockCar0", 1);
+			PlayerPrefs.SetInt("UnlockCar1", 0);
+			PlayerPrefs.SetInt("UnlockCar2", 0);
+			PlayerPrefs.SetInt("UnlockCar3", 0);
+			PlayerPrefs.SetInt("UnlockCar4", 0);
+			PlayerPrefs.SetInt("UnlockCar5", 0);
 		
-		PlayerPrefs.SetInt("Repair", 3);
+			PlayerPrefs.SetInt("Repair", 3);
+		}
 
 	}
 	void Awake()
@@ -80,9 +82,10 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 	}
 	public void showBT()
 	{
-		// Every call creates and loads a new top banner. The previous view is replaced and never
-		// destroyed.
-		RequestBannerT();
+		// The top banner is created and loaded on the first call; later calls show it again.
+		if (bannerViewT == null) {
+			RequestBannerT();
+		}
 		bannerViewT.Show();
 	}
 	public void HideBT()

@@ -165,8 +165,8 @@ public class MenuTests : GameTest
         Assert.Equal(1, Count("Add"));
         Printed();
 
-        Do("GoogleMobileAdsDemoScript.showBT", "GoogleMobileAdsDemoScript.HideBT", "GoogleMobileAdsDemoScript.HideBannerAds", "GoogleMobileAdsDemoScript.showB");
-        Assert.Equal(new[] { "ad: banner Top loaded", "ad: banner Top shown", "ad: banner Top hidden", "ad: banner Bottom hidden", "ad: banner Bottom shown" },
+        Do("GoogleMobileAdsDemoScript.showBT", "GoogleMobileAdsDemoScript.HideBT", "GoogleMobileAdsDemoScript.HideBannerAds", "GoogleMobileAdsDemoScript.showB", "GoogleMobileAdsDemoScript.showBT");
+        Assert.Equal(new[] { "ad: banner Top loaded", "ad: banner Top shown", "ad: banner Top hidden", "ad: banner Bottom hidden", "ad: banner Bottom shown", "ad: banner Top shown" },
             Printed().Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("ad:")));
         Do("GoogleMobileAdsDemoScript.showIV");
         string printed = Printed();
@@ -174,5 +174,15 @@ public class MenuTests : GameTest
         Assert.Contains("HandleInterstitialClosed event received", printed);
         Assert.Equal(4, printed.Split("ad: interstitial destroyed").Length - 1);
         Assert.EndsWith("HandleInterstitialLoaded event received.", printed.TrimEnd());
+
+        // A relaunch (the kept objects gone, Splash built afresh) keeps what the player saved.
+        PlayerPrefs.SetInt("UnlockCar1", 1);
+        PlayerPrefs.SetInt("Repair", 1);
+        Object.Destroy(ads.gameObject);
+        Do("wait 0.1");
+        Engine.Load("Splash");
+        Do("wait 0.1");
+        Assert.NotSame(ads, Get<GoogleMobileAdsDemoScript>("Add"));
+        Assert.Equal(new[] { 1, 1, 1 }, new[] { "UnlockCar0", "UnlockCar1", "Repair" }.Select(Pref));
     }
 }
