@@ -19,7 +19,7 @@ public class Fan : MonoBehaviour {
 			{
 				DM.IsMainFan=true;
 			}
-			GameObject b = Instantiate(Wings, transform.position, transform.rotation) as GameObject;
+			GameObject b = Instantiate(Wings, transform.position, transform.rotation);
 			Destroy(b, 5.0f);
 			gameObject.SetActive(false);
 		}

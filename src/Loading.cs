@@ -16,11 +16,11 @@ public class Loading : MonoBehaviour
 		// earlier scene would stall the bar.
 		Time.timeScale = 1.0f;
 
-		GameObject GONetwork = (GameObject)GameObject.Find("Add");
+		GameObject GONetwork = GameObject.Find("Add");
 		GoogleMobileAdsDemoScript playerNW = GONetwork.GetComponent<GoogleMobileAdsDemoScript>();
 		playerNW.HideBannerAds ();
 
-		GameObject GONetworks = (GameObject)GameObject.Find("Add");
+		GameObject GONetworks = GameObject.Find("Add");
 		GoogleMobileAdsDemoScript playerNWs = GONetworks.GetComponent<GoogleMobileAdsDemoScript>();
 		playerNWs.showBT ();
 

@@ -20,7 +20,7 @@ public class S_Controller : MonoBehaviour
 		// forSound object must exist in the scene.
 		int Sound= PlayerPrefs.GetInt ("sound2");
 		if(Sound!=1){
-			GameObject CarSC = (GameObject)GameObject.Find("forSound");
+			GameObject CarSC = GameObject.Find("forSound");
 			BGSound Car = CarSC.GetComponent<BGSound>();
 			Car.BTEffect();
 		}
@@ -32,7 +32,7 @@ public class S_Controller : MonoBehaviour
 	public void acceleration(){
 		int Sound= PlayerPrefs.GetInt ("sound2");
 		if(Sound!=1){
-			GameObject CarSC = (GameObject)GameObject.Find("forSound");
+			GameObject CarSC = GameObject.Find("forSound");
 			BGSound Car = CarSC.GetComponent<BGSound>();
 			Car.BTEffect();
 		}
@@ -44,7 +44,7 @@ public class S_Controller : MonoBehaviour
 	public void joystick(){
 		int Sound= PlayerPrefs.GetInt ("sound2");
 		if(Sound!=1){
-			GameObject CarSC = (GameObject)GameObject.Find("forSound");
+			GameObject CarSC = GameObject.Find("forSound");
 			BGSound Car = CarSC.GetComponent<BGSound>();
 			Car.BTEffect();
 		}
@@ -56,7 +56,7 @@ public class S_Controller : MonoBehaviour
 	public void wheel(){
 		int Sound= PlayerPrefs.GetInt ("sound2");
 		if(Sound!=1){
-			GameObject CarSC = (GameObject)GameObject.Find("forSound");
+			GameObject CarSC = GameObject.Find("forSound");
 			BGSound Car = CarSC.GetComponent<BGSound>();
 			Car.BTEffect();
 		}
@@ -69,7 +69,7 @@ public class S_Controller : MonoBehaviour
 	public void back() {
 		int Sound= PlayerPrefs.GetInt ("sound2");
 		if(Sound!=1){
-			GameObject CarSC = (GameObject)GameObject.Find("forSound");
+			GameObject CarSC = GameObject.Find("forSound");
 			BGSound Car = CarSC.GetComponent<BGSound>();
 			Car.BTEffect();
 		}

@@ -48,7 +48,7 @@ public class Splash : MonoBehaviour
 		int Sound= PlayerPrefs.GetInt ("sound2");
 		if(Sound != 1){
 			
-			GameObject CarSC = (GameObject)GameObject.Find("forSound");
+			GameObject CarSC = GameObject.Find("forSound");
 			BGSound Car = CarSC.GetComponent<BGSound>();
 			Car.BTEffect();
 		}
@@ -58,7 +58,7 @@ public class Splash : MonoBehaviour
 	IEnumerator DisplayAdds()
 	{
 		yield return new WaitForSeconds(0.01f);
-		GameObject GONetwork = (GameObject)GameObject.Find("Add");
+		GameObject GONetwork = GameObject.Find("Add");
 		GoogleMobileAdsDemoScript playerNW = GONetwork.GetComponent<GoogleMobileAdsDemoScript>();
 		playerNW.showB ();
 	}
@@ -76,7 +76,7 @@ public class Splash : MonoBehaviour
 		
 		if(SValue == 0)
 		{
-		    GameObject CarSC = (GameObject)GameObject.Find("forSound");
+		    GameObject CarSC = GameObject.Find("forSound");
 			BGSound Car = CarSC.GetComponent<BGSound>();
 			Car.bgStop();
 			Car.PlayAreaStop();
@@ -89,7 +89,7 @@ public class Splash : MonoBehaviour
 		}
 		else
 		{
-			GameObject CarSC = (GameObject)GameObject.Find("forSound");
+			GameObject CarSC = GameObject.Find("forSound");
 			BGSound Car = CarSC.GetComponent<BGSound>();
 			Car.bgPlay();	
 			Car.PlayAreaStop();
@@ -109,7 +109,7 @@ public class Splash : MonoBehaviour
 		int SValue = PlayerPrefs.GetInt("soundImage");
 		if(SValue != 1)
 		{		 
-			GameObject CarSC = (GameObject)GameObject.Find("forSound");
+			GameObject CarSC = GameObject.Find("forSound");
 			BGSound Car = CarSC.GetComponent<BGSound>();
 			Car.bgPlay();	
 			Car.PlayAreaStop();
@@ -118,7 +118,7 @@ public class Splash : MonoBehaviour
 		}
 		else
 		{		    
-			GameObject CarSC = (GameObject)GameObject.Find("forSound");
+			GameObject CarSC = GameObject.Find("forSound");
 			BGSound Car = CarSC.GetComponent<BGSound>();
 			Car.bgStop();
 			Car.PlayAreaStop();
@@ -141,7 +141,7 @@ public class Splash : MonoBehaviour
 	public void RateUS()
 	{
 		ClickSound();
-		GameObject GONetwork = (GameObject)GameObject.Find("Add");
+		GameObject GONetwork = GameObject.Find("Add");
 		GoogleMobileAdsDemoScript playerNW = GONetwork.GetComponent<GoogleMobileAdsDemoScript>();
 		playerNW.RateUsLink ();
 	}
@@ -149,7 +149,7 @@ public class Splash : MonoBehaviour
 	public void MoreGame()
 	{
 		ClickSound();
-		GameObject GONetwork = (GameObject)GameObject.Find("Add");
+		GameObject GONetwork = GameObject.Find("Add");
 		GoogleMobileAdsDemoScript playerNW = GONetwork.GetComponent<GoogleMobileAdsDemoScript>();
 		playerNW.MoreGamesLink ();
 	}
@@ -163,7 +163,7 @@ public class Splash : MonoBehaviour
 	public  void RateClick(){
 		ClickSound ();
 		PlayerPrefs.SetInt ("Rate", 1);
-	    GameObject GONetwork = (GameObject)GameObject.Find("Add");
+	    GameObject GONetwork = GameObject.Find("Add");
 		GoogleMobileAdsDemoScript playerNW = GONetwork.GetComponent<GoogleMobileAdsDemoScript>();	
 		playerNW.RateUsLink ();
 		RateAlert.enabled = false;
