@@ -20,9 +20,9 @@ public class S_Controller : MonoBehaviour
 		// forSound object must exist in the scene.
 		int Sound= PlayerPrefs.GetInt ("sound2");
 		if(Sound!=1){
-			GameObject CarSC = GameObject.Find("forSound");
-			BGSound Car = CarSC.GetComponent<BGSound>();
-			Car.BTEffect();
+			GameObject BGobj = GameObject.Find("forSound");
+			BGSound BGsound = BGobj.GetComponent<BGSound>();
+			BGsound.BTEffect();
 		}
 
 		PlayerPrefs.SetInt("Input_Controllers",1);
@@ -32,9 +32,9 @@ public class S_Controller : MonoBehaviour
 	public void acceleration(){
 		int Sound= PlayerPrefs.GetInt ("sound2");
 		if(Sound!=1){
-			GameObject CarSC = GameObject.Find("forSound");
-			BGSound Car = CarSC.GetComponent<BGSound>();
-			Car.BTEffect();
+			GameObject BGobj = GameObject.Find("forSound");
+			BGSound BGsound = BGobj.GetComponent<BGSound>();
+			BGsound.BTEffect();
 		}
 
 		PlayerPrefs.SetInt("Input_Controllers",2);
@@ -44,9 +44,9 @@ public class S_Controller : MonoBehaviour
 	public void joystick(){
 		int Sound= PlayerPrefs.GetInt ("sound2");
 		if(Sound!=1){
-			GameObject CarSC = GameObject.Find("forSound");
-			BGSound Car = CarSC.GetComponent<BGSound>();
-			Car.BTEffect();
+			GameObject BGobj = GameObject.Find("forSound");
+			BGSound BGsound = BGobj.GetComponent<BGSound>();
+			BGsound.BTEffect();
 		}
 
 		PlayerPrefs.SetInt("Input_Controllers",3);
@@ -56,9 +56,9 @@ public class S_Controller : MonoBehaviour
 	public void wheel(){
 		int Sound= PlayerPrefs.GetInt ("sound2");
 		if(Sound!=1){
-			GameObject CarSC = GameObject.Find("forSound");
-			BGSound Car = CarSC.GetComponent<BGSound>();
-			Car.BTEffect();
+			GameObject BGobj = GameObject.Find("forSound");
+			BGSound BGsound = BGobj.GetComponent<BGSound>();
+			BGsound.BTEffect();
 		}
 
 		PlayerPrefs.SetInt("Input_Controllers",4);
@@ -69,9 +69,9 @@ public class S_Controller : MonoBehaviour
 	public void back() {
 		int Sound= PlayerPrefs.GetInt ("sound2");
 		if(Sound!=1){
-			GameObject CarSC = GameObject.Find("forSound");
-			BGSound Car = CarSC.GetComponent<BGSound>();
-			Car.BTEffect();
+			GameObject BGobj = GameObject.Find("forSound");
+			BGSound BGsound = BGobj.GetComponent<BGSound>();
+			BGsound.BTEffect();
 		}
 		Application.LoadLevel("ChooseLevel");
 

@@ -48,9 +48,9 @@ public class Splash : MonoBehaviour
 		int Sound= PlayerPrefs.GetInt ("sound2");
 		if(Sound != 1){
 			
-			GameObject CarSC = GameObject.Find("forSound");
-			BGSound Car = CarSC.GetComponent<BGSound>();
-			Car.BTEffect();
+			GameObject BGobj = GameObject.Find("forSound");
+			BGSound BGsound = BGobj.GetComponent<BGSound>();
+			BGsound.BTEffect();
 		}
 		
 	}
@@ -76,10 +76,10 @@ public class Splash : MonoBehaviour
 		
 		if(SValue == 0)
 		{
-		    GameObject CarSC = GameObject.Find("forSound");
-			BGSound Car = CarSC.GetComponent<BGSound>();
-			Car.bgStop();
-			Car.PlayAreaStop();
+		    GameObject BGobj = GameObject.Find("forSound");
+			BGSound BGsound = BGobj.GetComponent<BGSound>();
+			BGsound.bgStop();
+			BGsound.PlayAreaStop();
 			
 			MusicOnOff.texture = MusicT[1];
 			
@@ -89,10 +89,10 @@ public class Splash : MonoBehaviour
 		}
 		else
 		{
-			GameObject CarSC = GameObject.Find("forSound");
-			BGSound Car = CarSC.GetComponent<BGSound>();
-			Car.bgPlay();	
-			Car.PlayAreaStop();
+			GameObject BGobj = GameObject.Find("forSound");
+			BGSound BGsound = BGobj.GetComponent<BGSound>();
+			BGsound.bgPlay();	
+			BGsound.PlayAreaStop();
 			
 			MusicOnOff.texture = MusicT[0];
 			
@@ -109,19 +109,19 @@ public class Splash : MonoBehaviour
 		int SValue = PlayerPrefs.GetInt("soundImage");
 		if(SValue != 1)
 		{		 
-			GameObject CarSC = GameObject.Find("forSound");
-			BGSound Car = CarSC.GetComponent<BGSound>();
-			Car.bgPlay();	
-			Car.PlayAreaStop();
+			GameObject BGobj = GameObject.Find("forSound");
+			BGSound BGsound = BGobj.GetComponent<BGSound>();
+			BGsound.bgPlay();	
+			BGsound.PlayAreaStop();
 			
 			MusicOnOff.texture = MusicT[0];
 		}
 		else
 		{		    
-			GameObject CarSC = GameObject.Find("forSound");
-			BGSound Car = CarSC.GetComponent<BGSound>();
-			Car.bgStop();
-			Car.PlayAreaStop();
+			GameObject BGobj = GameObject.Find("forSound");
+			BGSound BGsound = BGobj.GetComponent<BGSound>();
+			BGsound.bgStop();
+			BGsound.PlayAreaStop();
 			
 			MusicOnOff.texture = MusicT[1];
 		}
