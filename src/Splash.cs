@@ -13,11 +13,11 @@ public class Splash : MonoBehaviour
 	void Start()
 	{
 		control.enabled = false;
-		int Ledge = PlayerPrefs.GetInt ("FCheck");
+		int fCheck = PlayerPrefs.GetInt ("FCheck");
 		// On first launch, musicOnOff runs and then sound1 and soundImage are set back to 0. That
 		// makes VolumeONOFF below start the music and show MusicT[0]. The value 50 marks that this
 		// has already run.
-		if(Ledge == 0)
+		if(fCheck == 0)
 		{
 			musicOnOff();
 			
@@ -28,16 +28,16 @@ public class Splash : MonoBehaviour
         
         // Every musicOnOff call sets allSound to 1, so after the first launch this reapplies the
         // saved music state.
-        int Soun= PlayerPrefs.GetInt ("allSound");
-		if(Soun==1){
+        int allSound= PlayerPrefs.GetInt ("allSound");
+		if(allSound==1){
 			VolumeONOFF ();
 		}
 
 		StartCoroutine("DisplayAdds");
-		int LegdeI = PlayerPrefs.GetInt ("Rate");
+		int rate = PlayerPrefs.GetInt ("Rate");
 		// Rate stays 0 until RateClick stores 1, so the prompt returns on every launch.
 		// RateLaterClick only hides it for this visit.
-		if(LegdeI==0) {
+		if(rate==0) {
 			RateAlert.enabled = true;
 		} else {
 			RateAlert.enabled = false;
