@@ -16,9 +16,9 @@ public class Loading : MonoBehaviour
 		// earlier scene would stall the bar.
 		Time.timeScale = 1.0f;
 
-		GameObject GONetwork = GameObject.Find("Add");
-		GoogleMobileAdsDemoScript playerNW = GONetwork.GetComponent<GoogleMobileAdsDemoScript>();
-		playerNW.HideBannerAds ();
+		GameObject ADD = GameObject.Find("Add");
+		GoogleMobileAdsDemoScript add = ADD.GetComponent<GoogleMobileAdsDemoScript>();
+		add.HideBannerAds ();
 
 		GameObject GONetworks = GameObject.Find("Add");
 		GoogleMobileAdsDemoScript playerNWs = GONetworks.GetComponent<GoogleMobileAdsDemoScript>();

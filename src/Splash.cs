@@ -58,9 +58,9 @@ public class Splash : MonoBehaviour
 	IEnumerator DisplayAdds()
 	{
 		yield return new WaitForSeconds(0.01f);
-		GameObject GONetwork = GameObject.Find("Add");
-		GoogleMobileAdsDemoScript playerNW = GONetwork.GetComponent<GoogleMobileAdsDemoScript>();
-		playerNW.showB ();
+		GameObject ADD = GameObject.Find("Add");
+		GoogleMobileAdsDemoScript add = ADD.GetComponent<GoogleMobileAdsDemoScript>();
+		add.showB ();
 	}
 
 	
@@ -141,17 +141,17 @@ public class Splash : MonoBehaviour
 	public void RateUS()
 	{
 		ClickSound();
-		GameObject GONetwork = GameObject.Find("Add");
-		GoogleMobileAdsDemoScript playerNW = GONetwork.GetComponent<GoogleMobileAdsDemoScript>();
-		playerNW.RateUsLink ();
+		GameObject ADD = GameObject.Find("Add");
+		GoogleMobileAdsDemoScript add = ADD.GetComponent<GoogleMobileAdsDemoScript>();
+		add.RateUsLink ();
 	}
 	
 	public void MoreGame()
 	{
 		ClickSound();
-		GameObject GONetwork = GameObject.Find("Add");
-		GoogleMobileAdsDemoScript playerNW = GONetwork.GetComponent<GoogleMobileAdsDemoScript>();
-		playerNW.MoreGamesLink ();
+		GameObject ADD = GameObject.Find("Add");
+		GoogleMobileAdsDemoScript add = ADD.GetComponent<GoogleMobileAdsDemoScript>();
+		add.MoreGamesLink ();
 	}
 	
 	public void Exit()
@@ -163,9 +163,9 @@ public class Splash : MonoBehaviour
 	public  void RateClick(){
 		ClickSound ();
 		PlayerPrefs.SetInt ("Rate", 1);
-	    GameObject GONetwork = GameObject.Find("Add");
-		GoogleMobileAdsDemoScript playerNW = GONetwork.GetComponent<GoogleMobileAdsDemoScript>();	
-		playerNW.RateUsLink ();
+	    GameObject ADD = GameObject.Find("Add");
+		GoogleMobileAdsDemoScript add = ADD.GetComponent<GoogleMobileAdsDemoScript>();	
+		add.RateUsLink ();
 		RateAlert.enabled = false;
 	}
 	
