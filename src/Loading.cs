@@ -19,10 +19,7 @@ public class Loading : MonoBehaviour
 		GameObject ADD = GameObject.Find("Add");
 		GoogleMobileAdsDemoScript add = ADD.GetComponent<GoogleMobileAdsDemoScript>();
 		add.HideBannerAds ();
-
-		GameObject GONetworks = GameObject.Find("Add");
-		GoogleMobileAdsDemoScript playerNWs = GONetworks.GetComponent<GoogleMobileAdsDemoScript>();
-		playerNWs.showBT ();
+		add.showBT ();
 
 		ASY = Application.LoadLevelAsync("Main");
 		// Main loads in the background but only appears once the counter reaches 100, about ten
