@@ -415,8 +415,8 @@ public class playarea : MonoBehaviour
 
 	public void ABSClick(){
 		// Throws if no object tagged "UserCar" exists or if it has no DriveMe component.
-		GameObject player3 = GameObject.FindWithTag ("UserCar");
-		DriveMe d11 = player3.GetComponent<DriveMe>();
+		GameObject player = GameObject.FindWithTag ("UserCar");
+		DriveMe user = player.GetComponent<DriveMe>();
 
 		ClickSound ();
 
@@ -428,20 +428,20 @@ public class playarea : MonoBehaviour
 			AbsON.texture = abs2;
 			PlayerPrefs.SetInt ("abs1", 1);
 
-			d11.brakeTorque = 1500f;
+			user.brakeTorque = 1500f;
 
 		} else if (abs == 1) {
 			AbsON.texture = abs1;
 			PlayerPrefs.SetInt ("abs1", 0);
-			d11.brakeTorque = 1000f;
+			user.brakeTorque = 1000f;
 
 		}
 
 	}
 
 	public void TCClick(){
-        GameObject player3 = GameObject.FindWithTag ("UserCar");
-        DriveMe d11 = player3.GetComponent<DriveMe>();
+        GameObject player = GameObject.FindWithTag ("UserCar");
+        DriveMe user = player.GetComponent<DriveMe>();
 
 		ClickSound ();
 		int tc = PlayerPrefs.GetInt ("tc0");
@@ -449,11 +449,11 @@ public class playarea : MonoBehaviour
 		if (tc == 0) {
 			TcON.texture = tc2;
 			PlayerPrefs.SetInt ("tc0", 1);
-			d11.topSpeed = 70f;
+			user.topSpeed = 70f;
 		} else {
 			TcON.texture = tc1;
 			PlayerPrefs.SetInt ("tc0", 0);
-			d11.topSpeed = 100f;
+			user.topSpeed = 100f;
 		}
 
 
