@@ -206,9 +206,9 @@ public class playarea : MonoBehaviour
 	void Update(){
 
 		// Shows the time as mm:ss, e.g. 125 seconds reads "02:05".
-		int timer = TimeS / 60;
-		int timer1 = TimeS % 60;
-		Timer.text = timer.ToString("00")  + ":" + timer1.ToString("00");
+		int minutes = TimeS / 60;
+		int seconds = TimeS % 60;
+		Timer.text = minutes.ToString("00")  + ":" + seconds.ToString("00");
 	}
 
 
