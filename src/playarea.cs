@@ -486,19 +486,18 @@ public class playarea : MonoBehaviour
 
 		// Each step also sets "rear0", so after this the next RearClick continues from that state,
 		// even though the Rear icon is not updated here.
-		int auto1 = PlayerPrefs.GetInt ("auto0");
+		int auto = PlayerPrefs.GetInt ("auto0");
 
-		if (auto1 == 0) {
+		if (auto == 0) {
 			Auto.texture = offroad;     
 			PlayerPrefs.SetInt ("auto0", 1);
 			PlayerPrefs.SetInt ("rear0", 1);
-		} else if (auto1 == 1) {
+		} else if (auto == 1) {
 			Auto.texture = none;    
 			PlayerPrefs.SetInt ("auto0", 2);
 			PlayerPrefs.SetInt ("rear0", 0);
-		} else if (auto1 == 2) {
-			// The field auto1 is reached through this because the local variable auto1 hides it.
-			Auto.texture = Auto.texture = this.auto1;      
+		} else if (auto == 2) {
+			Auto.texture = auto1;      
 			PlayerPrefs.SetInt ("auto0", 0);
 			PlayerPrefs.SetInt ("rear0", 0);
 		}
