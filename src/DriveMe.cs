@@ -147,8 +147,7 @@ public class DriveMe : MonoBehaviour  {
 		{
 			// Joystick mode steers from the knob's local x offset. With a factor of 20, an offset
 			// of 1.5 gives a 30 degree wheel angle.
-			float RR=JoyObject.transform.localPosition.x*20;
-			currentsteer=RR;
+			currentsteer=JoyObject.transform.localPosition.x*20;
 		}
 		if(IsFlyCar==false)
 		{
@@ -209,14 +208,14 @@ public class DriveMe : MonoBehaviour  {
 			float yval=JoyObject.transform.localPosition.y;
 			// In flight the knob's x drives yaw and roll in opposite directions, and its y drives
 			// pitch. It is scaled per frame and not by deltaTime.
-			float Li11=xval/2;
-			float Li21=-1*xval/2;
+			float yaw=xval/2;
+			float roll=-1*xval/2;
 
-			float Li1=-1*yval/3;
+			float pitch=-1*yval/3;
 
 
 
-				transform.Rotate(Li1 ,Li11, Li21);
+				transform.Rotate(pitch ,yaw, roll);
 		
 
 			// With the knob exactly centred, pitch and roll ease back toward level. This only
@@ -227,29 +226,21 @@ public class DriveMe : MonoBehaviour  {
 				{
 					if(IsTriger)
 					{
-						float RR;
-						float RR11;
-
-
-
-						float zd=0;
-						float vd=0;
+						float levelZ=0;
+						float levelX=0;
 						// Euler angles above 180 are negative tilts, so they are eased toward 360
 						// rather than 0, which avoids a full turn the long way round.
 						if(transform.eulerAngles.z>180f)
 						{
-							zd=360f;
+							levelZ=360f;
 						}
 						if(transform.eulerAngles.x>180f)
 						{
-							vd=360f;
+							levelX=360f;
 						}
 
-						RR11=vd;
-						RR=zd;
-
-						Vector3 newDir1 = new Vector3(RR11,   transform.eulerAngles.y, RR );//You can also get y in the same way I have got x and z. 
-						transform.eulerAngles = Vector3.Slerp(transform.eulerAngles, newDir1, Time.deltaTime * 1f);	
+						Vector3 levelAngles = new Vector3(levelX,   transform.eulerAngles.y, levelZ );//You can also get y in the same way I have got x and z. 
+						transform.eulerAngles = Vector3.Slerp(transform.eulerAngles, levelAngles, Time.deltaTime * 1f);	
 					}
 				}
 			}
