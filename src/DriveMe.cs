@@ -197,12 +197,12 @@ public class DriveMe : MonoBehaviour  {
 			transform.Translate(Vector3.forward*Time.deltaTime*MoveSkySpeed);
 
 			GameObject cam = GameObject.FindWithTag("MainCamera");
-			playarea cam1 = cam.GetComponent<playarea>();
+			playarea hud = cam.GetComponent<playarea>();
 
-			cam1.steer.enabled= false;
-			cam1.left.enabled= false;
-			cam1.right.enabled= false;
-			cam1.Joystick.SetActive(true);
+			hud.steer.enabled= false;
+			hud.left.enabled= false;
+			hud.right.enabled= false;
+			hud.Joystick.SetActive(true);
 
 			float xval=JoyObject.transform.localPosition.x;
 			float yval=JoyObject.transform.localPosition.y;
@@ -504,10 +504,10 @@ public class DriveMe : MonoBehaviour  {
 			GameObject cam = GameObject.FindWithTag("MainCamera");
 			if(cam)
 			{
-				playarea cam1 = cam.GetComponent<playarea>();
-				if(cam1)
+				playarea hud = cam.GetComponent<playarea>();
+				if(hud)
 				{
-					cam1.ChooseControl();
+					hud.ChooseControl();
 				}
 			}
 
@@ -582,10 +582,10 @@ public class DriveMe : MonoBehaviour  {
 				GameObject cam = GameObject.FindWithTag("MainCamera");
 				if(cam)
 				{
-					playarea cam1 = cam.GetComponent<playarea>();
-					if(cam1)
+					playarea hud = cam.GetComponent<playarea>();
+					if(hud)
 					{
-						cam1.ChooseControl();
+						hud.ChooseControl();
 					}
 				}
 				IsFlyCar=false;
@@ -623,10 +623,10 @@ public class DriveMe : MonoBehaviour  {
 				GameObject cam = GameObject.FindWithTag("MainCamera");
 				if(cam)
 				{
-					playarea cam1 = cam.GetComponent<playarea>();
-					if(cam1)
+					playarea hud = cam.GetComponent<playarea>();
+					if(hud)
 					{
-						cam1.ChooseControl();
+						hud.ChooseControl();
 					}
 				}
 				IsFlyCar=false;
