@@ -540,15 +540,15 @@ public class DriveMe : MonoBehaviour  {
 				var fx = Instantiate(Resources.Load("Sparks"),contact.point, Quaternion.identity) as GameObject;
 				Destroy(fx, 1f);
 
-				Fan IsMain =collision.contacts[0].thisCollider.gameObject.GetComponentInChildren<Fan>();
+				Fan wing =collision.contacts[0].thisCollider.gameObject.GetComponentInChildren<Fan>();
 
 				foreach(GameObject particle1 in particle)
 				{
 					particle1.SetActive(false);
 				}
-				if(IsMain!=null)
+				if(wing!=null)
 				{
-					IsMain.ItsMe();
+					wing.ItsMe();
 				}
 				// IsMainFan is set by Fan.ItsMe when the main wing breaks, which ends flight at
 				// once.

@@ -24,14 +24,14 @@ public class HeadParent : MonoBehaviour {
 
 	void OnCollisionEnter(Collision collision) 
 	{
-		ChildDestroy IsMain =collision.contacts[0].thisCollider.gameObject.GetComponentInChildren<ChildDestroy>();
+		ChildDestroy part =collision.contacts[0].thisCollider.gameObject.GetComponentInChildren<ChildDestroy>();
 			// Only impacts above a relative speed of 10 break parts. The doors are unlocked once,
 			// on the first such hit.
 			if(collision.relativeVelocity.magnitude > 10f)
 			{
-				if(IsMain!=null)
+				if(part!=null)
 				{
-					IsMain.ItsMe();
+					part.ItsMe();
 				}
 				if(IsMotionFree==false)
 				{
