@@ -9,9 +9,9 @@ public class CarDamage2 : MonoBehaviour {
         gameObject.GetComponent<Animation>()["Take 001"].speed = 1f;
         gameObject.GetComponent<Animation>().Play("Take 001");
 
-        foreach (GameObject i in Wings)
+        foreach (GameObject wing in Wings)
         {
-            i.SetActive(true);
+            wing.SetActive(true);
         }
 
         GetComponent<Animation>().Play();
@@ -19,10 +19,10 @@ public class CarDamage2 : MonoBehaviour {
         // Fan state is reset on DriveMe and every child Fan before the image refresh.
         GetComponent<DriveMe>().IsMainFan = false;
         GetComponent<DriveMe>().IsFan = true;
-        Fan[] i1 = GetComponentsInChildren<Fan>();
-        foreach (Fan i2 in i1)
+        Fan[] fans = GetComponentsInChildren<Fan>();
+        foreach (Fan fan in fans)
         {
-            i2.Check = 0;
+            fan.Check = 0;
         }
 
         GetComponent<DriveMe>().ResetPlaneImage();
