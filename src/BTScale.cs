@@ -16,17 +16,17 @@ public class BTScale : MonoBehaviour {
         // parent gives 1.5.
         float w = parentsize.rect.width / 1032;
         float h = parentsize.rect.height / 600;
-        float Sfloat = 0;
+        float scale = 0;
 
         if (w < h)
         {
-            Sfloat = w;
+            scale = w;
         }
         else
         {
-            Sfloat = h;
+            scale = h;
         }
 
-        gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(realwidth * Sfloat, realheight * Sfloat);
+        gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(realwidth * scale, realheight * scale);
     }
 }
