@@ -326,14 +326,14 @@ public class DriveMe : MonoBehaviour  {
 			if(leftCheck )
 			{
 				speedFactor =GetComponent<Rigidbody>().velocity.magnitude / topSpeed;
-				currentsteer1= currentsteer;;
+				currentsteer1= currentsteer;
 				FrontLeftWheel.steerAngle=currentsteer1;
 				FrontRightWheel.steerAngle=currentsteer1;
 			}
 			else if (rightCheck )
 			{
 				speedFactor =GetComponent<Rigidbody>().velocity.magnitude / topSpeed;
-				currentsteer1= currentsteer;;
+				currentsteer1= currentsteer;
 				FrontLeftWheel.steerAngle=currentsteer1;
 				FrontRightWheel.steerAngle=currentsteer1;
 			}
