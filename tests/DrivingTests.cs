@@ -10,7 +10,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 8-17: the cameras, the HUD, fuel, pause, settings, driving, steering and boost.
+/// The cameras, the HUD, fuel, pause, settings, driving, steering and boost.
 /// </summary>
 public class DrivingTests : GameTest
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 18-21: wings and flight, crashes and broken wings, repair and impact damage.
+/// Wings and flight, crashes and broken wings, repair and impact damage.
 /// </summary>
 public class FlightTests : GameTest
 {

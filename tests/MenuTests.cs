@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 1-7: the menu, input mode, truck chooser, Loading, sounds and ads.
+/// The menu, input mode, truck chooser, Loading, sounds and ads.
 /// </summary>
 public class MenuTests : GameTest
 {

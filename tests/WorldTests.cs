@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 22-24: checkpoints, the endless map, timed clean-up and small visuals.
+/// Checkpoints, the endless map, timed clean-up and small visuals.
 /// </summary>
 public class WorldTests : GameTest
 {
