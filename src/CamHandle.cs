@@ -17,22 +17,22 @@ public class CamHandle : MonoBehaviour {
 
     Vector3 rotationVector;
     int camint;
-    int k;
+    int selectedCar;
 
     void Start()
     {
         // Index must lie within UserCar; a missing key selects car 0.
-        k = PlayerPrefs.GetInt("selectedCar");
+        selectedCar = PlayerPrefs.GetInt("selectedCar");
 
-        foreach (GameObject ua in UserCar)
+        foreach (GameObject car in UserCar)
         {
-            ua.SetActive(false);
+            car.SetActive(false);
         }
 
-        UserCar[k].SetActive(true);
+        UserCar[selectedCar].SetActive(true);
 
-        transform.position = UserCar[k].transform.position;
-        transform.rotation = UserCar[k].transform.rotation;
+        transform.position = UserCar[selectedCar].transform.position;
+        transform.rotation = UserCar[selectedCar].transform.rotation;
 
     }
 
@@ -44,7 +44,7 @@ public class CamHandle : MonoBehaviour {
 
         // rotationVector is set in FixedUpdate; LateUpdate only eases toward it.
         float wantedRotationAngle = rotationVector.y;
-                float wantedHeight = UserCar[k].transform.position.y + height;
+                float wantedHeight = UserCar[selectedCar].transform.position.y + height;
 
         float currentRotationAngle = transform.eulerAngles.y;
         float currentHeight = transform.position.y;
@@ -56,7 +56,7 @@ public class CamHandle : MonoBehaviour {
 
         Quaternion currentRotation = Quaternion.Euler(0, currentRotationAngle, 0);
 
-        transform.position = UserCar[k].transform.position;
+        transform.position = UserCar[selectedCar].transform.position;
         // Offset uses the eased yaw only, so car pitch and roll never tilt the camera distance.
         transform.position -= currentRotation * Vector3.forward * distance;
 
@@ -64,7 +64,7 @@ public class CamHandle : MonoBehaviour {
         transform.position = new Vector3(transform.position.x, currentHeight, transform.position.z);
 
 
-        transform.LookAt(UserCar[k].transform);
+        transform.LookAt(UserCar[selectedCar].transform);
 
     }
 
@@ -73,18 +73,18 @@ public class CamHandle : MonoBehaviour {
 
         // Reversing faster than 0.3 units/s swings the target yaw 140 degrees toward the car's
         // front.
-        if (UserCar[k].transform.InverseTransformDirection(UserCar[k].GetComponent<Rigidbody>().velocity).z < -0.3)
+        if (UserCar[selectedCar].transform.InverseTransformDirection(UserCar[selectedCar].GetComponent<Rigidbody>().velocity).z < -0.3)
         {
-            rotationVector.y = UserCar[k].transform.eulerAngles.y + 140;
+            rotationVector.y = UserCar[selectedCar].transform.eulerAngles.y + 140;
         }
         else
         {
-            rotationVector.y = UserCar[k].transform.eulerAngles.y;
+            rotationVector.y = UserCar[selectedCar].transform.eulerAngles.y;
         }
 
-        float acc = UserCar[k].GetComponent<Rigidbody>().velocity.magnitude;
+        float speed = UserCar[selectedCar].GetComponent<Rigidbody>().velocity.magnitude;
         // View widens with speed: at 20 units/s, 60 + 20 * 0.5 = 70 degrees.
-        GetComponent<Camera>().fieldOfView = DefaultFOV + acc * zoomRacio;
+        GetComponent<Camera>().fieldOfView = DefaultFOV + speed * zoomRacio;
     }
 
 
