@@ -126,9 +126,9 @@ public class BGSound : MonoBehaviour {
     public void BTEffect()
     {
         // A missing key reads 0, so the button sound plays unless "sound2" is 1.
-        int i = PlayerPrefs.GetInt("sound2");
+        int sound = PlayerPrefs.GetInt("sound2");
         
-        if (i != 1)
+        if (sound != 1)
         {
             BTSound.Play();
         }
